@@ -1,0 +1,10 @@
+using ElveLia;
+using System.Windows;
+
+namespace ElveLia;
+
+public partial class App : Application {
+    
+
+
+}
