@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Security.Principal;
 using Microsoft.Win32;
 using System.Security.Claims;
+using System.Management;
 
 namespace ElveLia;
 
@@ -134,7 +135,18 @@ public static partial class Common_Class {
         return "";
     }
 
- 
+    private static List<string> getLoggedInUsers() {
+        // Each running explorer.exe belongs to a signed-in user; its owner SID names that user once.
+        loggedInUserList.Clear();
+        using var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE Name = 'explorer.exe'");
+        foreach (ManagementObject process in searcher.Get()) {
+            object[] args = new object[1];
+            process.InvokeMethod("GetOwnerSid", args);
+            string user = getUsernameFromSid(args[0]?.ToString() ?? "");
+            if (user != "" && !loggedInUserList.Contains(user)) { loggedInUserList.Add(user); }
+        }
+        return loggedInUserList;
+    }
 
 
     static bool KeyExists(RegistryKey baseKey, string subKeyName) {
