@@ -42,6 +42,7 @@ public static partial class Common_Class {
             if (session_explorer.Length == 0) {
                 ret = false;
             }
+            foreach (Process p in session_explorer) { p.Dispose(); }
         }
         catch (Exception ex) {
             if (log) File.AppendAllText(UserTemp + "\\_isUserLoggedIn.txt", Environment.NewLine + ex.Message);
@@ -139,18 +140,21 @@ public static partial class Common_Class {
         // Each running explorer.exe belongs to a signed-in user; its owner SID names that user once.
         loggedInUserList.Clear();
         using var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Process WHERE Name = 'explorer.exe'");
-        foreach (ManagementObject process in searcher.Get()) {
+        using ManagementObjectCollection processes = searcher.Get();
+        foreach (ManagementObject process in processes) {
             object[] args = new object[1];
             process.InvokeMethod("GetOwnerSid", args);
             string user = getUsernameFromSid(args[0]?.ToString() ?? "");
             if (user != "" && !loggedInUserList.Contains(user)) { loggedInUserList.Add(user); }
+            process.Dispose();
         }
         return loggedInUserList;
     }
 
 
     static bool KeyExists(RegistryKey baseKey, string subKeyName) {
-        return baseKey.OpenSubKey(subKeyName) != null;
+        using RegistryKey? key = baseKey.OpenSubKey(subKeyName);
+        return key != null;
     }
 
     /// <summary>

@@ -24,6 +24,9 @@ public class WndProcClassTests {
         // The caption drag 0xF012 masks to SC_MOVE; close is not a move.
         Assert.True(SysCommandHandled(0xF012));
         Assert.False(SysCommandHandled(0xF060));
+
+        // Going back to a movable type lifts the block again.
         Notification_Options.Window_Type = "AUTO";
+        Assert.False(SysCommandHandled(0xF012));
     }
 }
