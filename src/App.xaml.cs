@@ -1,4 +1,3 @@
-using ElveLia;
 using System.Windows;
 
 namespace ElveLia;

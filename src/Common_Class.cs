@@ -10,7 +10,6 @@ using System.IO;
 using System.Reflection;
 using System.Security.Principal;
 using Microsoft.Win32;
-using System.Security.Claims;
 using System.Management;
 
 namespace ElveLia;
@@ -22,7 +21,7 @@ public static partial class Common_Class {
     public static FileInfo GetExecutingAssembly_Location = new(Assembly.GetExecutingAssembly().Location);
 
     public static string ExpandEnvironmentVariableString(string var) {
-        return System.Environment.ExpandEnvironmentVariables(var);
+        return Environment.ExpandEnvironmentVariables(var);
     }
 
     /// <summary>
@@ -72,11 +71,11 @@ public static partial class Common_Class {
                 WindowsPrincipal wp = new WindowsPrincipal(uId);
                 if (wp.IsInRole(Group)) { gTrue = true; }
             }
-            catch (Exception ex) { }
+            catch { }
             return gTrue;
 
         }
-        catch (Exception ex) { }
+        catch { }
 
         return false;
 
@@ -92,7 +91,7 @@ public static partial class Common_Class {
 
             return getActiveUser();
         }
-        catch (Exception ex) { }
+        catch { }
 
         return Environment.UserName;
     }
@@ -117,7 +116,7 @@ public static partial class Common_Class {
             return activeUsername;
 
         }
-        catch (Exception ex) { }
+        catch { }
 
         return "";
     }
@@ -132,7 +131,7 @@ public static partial class Common_Class {
             var sid = new SecurityIdentifier(SID);
             return sid.Translate(typeof(NTAccount)).ToString();
         }
-        catch (Exception ex) { }
+        catch { }
         return "";
     }
 
@@ -177,7 +176,7 @@ public static partial class Common_Class {
         }
 
         if (pth == "") {
-            FileInfo fleOBJ = new(Environment.ProcessPath?.ToString() ?? "");
+            FileInfo fleOBJ = new(Environment.ProcessPath ?? "");
             if (File.Exists($"{fleOBJ.Directory}\\{fleName}")) {
                 pth = $"{fleOBJ.Directory}\\{fleName}";
             }

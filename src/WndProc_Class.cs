@@ -57,7 +57,7 @@ namespace ElveLia
         private static extern bool ReleaseCapture();
 
         // Create Hook To Basic Window Procedure Class
-        public static void Window_SourceInitialized(object sender, EventArgs e)
+        public static void Window_SourceInitialized(object? sender, EventArgs e)
         {
             if (sender is Window w)
             {
@@ -74,9 +74,9 @@ namespace ElveLia
         private static nint WndProc(nint hwnd, int msg, nint wParam, nint lParam, ref bool handled)
         {
             // Handle Movement And Size Changes
-            var_SC_MOVE = (new[] { "MAXIMIZED", "ASWINDOWED", "ESWINDOWED" }).Contains(Notification_Options.Window_Type);
+            var_SC_MOVE = new[] { "MAXIMIZED", "ASWINDOWED", "ESWINDOWED" }.Contains(Notification_Options.Window_Type);
 
-            var_SC_SIZE = (new[] { "MAXIMIZED", "ASWINDOWED", "ESWINDOWED", "WINDOWED" }).Contains(Notification_Options.Window_Type);
+            var_SC_SIZE = new[] { "MAXIMIZED", "ASWINDOWED", "ESWINDOWED", "WINDOWED" }.Contains(Notification_Options.Window_Type);
 
 
             // Handle Minimize / Maximize / Restore / Close
@@ -88,7 +88,7 @@ namespace ElveLia
             // Window_Controls_Close_Visible false gives true.
             var_SC_CLOSE = !Notification_Options.Window_Controls_Close_Visible || !Notification_Options.Window_Controls_Visible;
 
-            var_SC_RESTORE = (new[] { "MAXIMIZED", "ASWINDOWED", "ESWINDOWED", "WINDOWED" }).Contains(Notification_Options.Window_Type);
+            var_SC_RESTORE = new[] { "MAXIMIZED", "ASWINDOWED", "ESWINDOWED", "WINDOWED" }.Contains(Notification_Options.Window_Type);
 
             
             // Return An Array Of Controls To The Required State
