@@ -20,8 +20,8 @@ public static partial class Common_Class {
 
     public static FileInfo GetExecutingAssembly_Location = new(Assembly.GetExecutingAssembly().Location);
 
-    public static string ExpandEnvironmentVariableString(string var) {
-        return Environment.ExpandEnvironmentVariables(var);
+    public static string ExpandEnvironmentVariableString(string text) {
+        return Environment.ExpandEnvironmentVariables(text);
     }
 
     /// <summary>
@@ -59,7 +59,7 @@ public static partial class Common_Class {
         try {
             if (Group == "") { return false; }
 
-            bool gTrue = false;
+            bool inGroup = false;
             try {
                 WindowsIdentity uId;
                 if (User == "") {
@@ -69,10 +69,10 @@ public static partial class Common_Class {
                     uId = new WindowsIdentity(User);
                 }
                 WindowsPrincipal wp = new WindowsPrincipal(uId);
-                if (wp.IsInRole(Group)) { gTrue = true; }
+                if (wp.IsInRole(Group)) { inGroup = true; }
             }
             catch { }
-            return gTrue;
+            return inGroup;
 
         }
         catch { }
@@ -158,39 +158,39 @@ public static partial class Common_Class {
 
     /// <summary>
     /// Looks in three places in order: the executing assembly's folder, the process executable's
-    /// folder, then fleName resolved against the current directory. The first existing file wins,
-    /// and if none exists, fleName comes back unchanged.
+    /// folder, then fileName resolved against the current directory. The first existing file wins,
+    /// and if none exists, fileName comes back unchanged.
     /// </summary>
-    public static string FindFilePath(string fleName) {
+    public static string FindFilePath(string fileName) {
         string pth = "";
         if (pth == "") {
             try {
                 // If the assembly location is empty, as it is in a single-file bundle, building
                 // the FileInfo throws, and the catch moves the search on to the process path.
-                FileInfo fleOBJ = new(Assembly.GetExecutingAssembly().Location);
-                if (File.Exists($"{fleOBJ.Directory}\\{fleName}")) {
-                    pth = $"{fleOBJ.Directory}\\{fleName}";
+                FileInfo fileInfo = new(Assembly.GetExecutingAssembly().Location);
+                if (File.Exists($"{fileInfo.Directory}\\{fileName}")) {
+                    pth = $"{fileInfo.Directory}\\{fileName}";
                 }
             }
             catch { }
         }
 
         if (pth == "") {
-            FileInfo fleOBJ = new(Environment.ProcessPath ?? "");
-            if (File.Exists($"{fleOBJ.Directory}\\{fleName}")) {
-                pth = $"{fleOBJ.Directory}\\{fleName}";
+            FileInfo fileInfo = new(Environment.ProcessPath ?? "");
+            if (File.Exists($"{fileInfo.Directory}\\{fileName}")) {
+                pth = $"{fileInfo.Directory}\\{fileName}";
             }
 
         }
 
         if (pth == "") {
-            if (File.Exists(fleName)) {
-                pth = Path.GetFullPath(fleName);
+            if (File.Exists(fileName)) {
+                pth = Path.GetFullPath(fileName);
             }
         }
 
         if (pth == "")
-            pth = fleName;
+            pth = fileName;
 
         return pth;
     }
